@@ -36,12 +36,11 @@ public class Gun : MonoBehaviour
 
                 // Speed is set after spawning; BulletController uses it from its first Update.
                 newBullet._speed = bulletSpeed; 
-            } else
-            {
-                // Only runs while the counter is still positive, resetting it to 0 so the next
-                // frame fires.
-                shotCounter = 0;
             }
+        } else
+        {
+            // While fire is not held the counter rests at 0, so a press fires at once.
+            shotCounter = 0;
         }
 
     }
