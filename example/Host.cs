@@ -33,7 +33,6 @@ public static class Host
     public static void Load(int scene)
     {
         SceneManager.scenes = new Action[] { BuildGame, BuildMenu };
-        quit = false;
         Time.timeScale = 1;
         Input.ResetInputAxes();
         Engine.Load(scene);

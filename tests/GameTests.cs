@@ -134,9 +134,9 @@ public class GameTests
     {
         SetHealth(0, Bosses);
         Assert.Contains("screens up: none", Run("wait 2.8"));
-        Assert.Contains("screens up: VictoryScreen", Run("wait 0.2"));
+        Assert.Matches("^T i m e : 3 .*\nscreens up: VictoryScreen", Run("wait 1.2"));
         Assert.Null(GameObject.Find("Bosses"));
-        Assert.Contains("screens up: none", Run("down R;wait 0.1;up R"));
+        Assert.Matches("^T i m e : 1 .*\nscreens up: none", Run("down R;wait 0.1;up R;wait 1"));
         SetHealth(0, PlayerHealth);
         Assert.StartsWith("T i m e : 1 |", Run("down R;wait 0.1;up R;wait 1"));
     }

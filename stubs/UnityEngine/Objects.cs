@@ -48,7 +48,7 @@ public class GameObject : Object
     public readonly Transform transform;
     internal readonly List<Component> components = new();
 
-    // A prefab that the host builds is not in play: it is copied, never run.
+    // A prefab is not in play: it is copied, never run.
     public GameObject(string name, bool inPlay = true)
     {
         this.name = name;

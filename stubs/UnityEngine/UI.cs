@@ -1,7 +1,5 @@
 // Stand-in for the Unity engine's UI text, held and not drawn, and scene loading: a scene is a
 // builder that the host gives, run at the end of the frame.
-using System;
-
 namespace UnityEngine.UI
 {
     public class Text : Behaviour
@@ -14,7 +12,7 @@ namespace UnityEngine.SceneManagement
 {
     public static class SceneManager
     {
-        public static Action[] scenes;
+        public static System.Action[] scenes;
 
         public static void LoadScene(int sceneBuildIndex) => Engine.pendingScene = sceneBuildIndex;
     }
