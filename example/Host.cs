@@ -56,8 +56,8 @@ public static class Host
         ["click"] = words =>
         {
             // As a button's On Click, then two frames to show what it did.
-            var button = Object.FindObjectsOfType<MonoBehaviour>().First(b => b.GetType().GetMethod(words[1], Type.EmptyTypes) != null);
-            button.GetType().GetMethod(words[1], Type.EmptyTypes).Invoke(button, null);
+            var (button, method) = Object.FindObjectsOfType<MonoBehaviour>().Select(b => (b, b.GetType().GetMethod(words[1], Type.EmptyTypes))).First(c => c.Item2 != null);
+            method.Invoke(button, null);
             Wait(2 * Frame);
         },
     };
