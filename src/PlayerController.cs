@@ -40,12 +40,12 @@ public class PlayerController : MonoBehaviour
         // height 0.
         Ray cameraRay = mainCamera.ScreenPointToRay(Input.mousePosition);
         Plane groundPlane = new Plane(Vector3.up, Vector3.zero);
-        float rayLenght;
+        float rayLength;
 
         // Returns false when the ray misses the plane, leaving the last facing unchanged.
-        if (groundPlane.Raycast(cameraRay, out rayLenght))
+        if (groundPlane.Raycast(cameraRay, out rayLength))
         {
-            Vector3 pointToLook = cameraRay.GetPoint(rayLenght);
+            Vector3 pointToLook = cameraRay.GetPoint(rayLength);
 
             Debug.DrawLine(cameraRay.origin, pointToLook, Color.blue);
 

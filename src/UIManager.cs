@@ -25,7 +25,7 @@ public class UIManager : MonoBehaviour
     void Start()
     {
         // Counts scaled seconds, so the timer stops while timeScale is 0.
-        StartCoroutine(AddSecound());
+        StartCoroutine(AddSecond());
 
         GameOverScreen.SetActive(false);
         VictoryScreen.SetActive(false);
@@ -54,7 +54,7 @@ public class UIManager : MonoBehaviour
         PauseMenu();
     }
 
-    private IEnumerator AddSecound()
+    private IEnumerator AddSecond()
     {
         while (true)
         {
