@@ -31,7 +31,7 @@ public class Gun : MonoBehaviour
             {
                 shotCounter = timeBetweenShots;
 
-                BulletController newBullet = Instantiate(bullet, firePoint.position, firePoint.rotation) as BulletController;
+                BulletController newBullet = Instantiate(bullet, firePoint.position, firePoint.rotation);
                 AudioSource.PlayClipAtPoint(_shot, transform.position);
 
                 // Speed is set after spawning; BulletController uses it from its first Update.
