@@ -13,7 +13,7 @@ public class CopyPosition : MonoBehaviour
     void Update()
     {
         // Follows Copy on x and z but pins height at 3.
-        transform.position = new Vector3(Copy.transform.position.x, 3, Copy.transform.position.z); ;
+        transform.position = new Vector3(Copy.transform.position.x, 3, Copy.transform.position.z);
 
     }
 }

@@ -14,7 +14,7 @@ public class CopyPosition1 : MonoBehaviour
     void Update()
     {
         // Matches the parent's world position every frame, ignoring this object's own offset.
-        transform.position = new Vector3(Copy.transform.position.x,Copy.transform.position.y, Copy.transform.position.z); ;
+        transform.position = new Vector3(Copy.transform.position.x,Copy.transform.position.y, Copy.transform.position.z);
 
 
     }
